@@ -30,9 +30,9 @@ namespace Lantenix.Common.NonNullable.RavenDb
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            dynamic x = value;
+            dynamic nonNullable = value;
             // Bound at runtime, so a missing __ member throws only here.
-            var underlyingValue = x.__;
+            var underlyingValue = nonNullable.__;
             // Serializing with T as the declared type leaves no wrapper object in the JSON.
             serializer.Serialize(writer, underlyingValue, value.GetType().GetGenericArguments().First());
         }
